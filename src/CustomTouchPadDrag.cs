@@ -1,0 +1,36 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public class CustomTouchPadDrag : MonoBehaviour, IDragHandler {
+				
+				FPSController fpsMotor;
+				Vector2 dragDelta;
+				public float TouchSensMult = 0.05f;
+				
+				void Awake(){
+							
+							// fpsMotor is looked up only in this scene; in any other scene it
+							// stays null and Update would throw.
+							if (Application.loadedLevelName == "S1_GamePlay") {
+										fpsMotor = GameObject.FindGameObjectWithTag ("Player").GetComponent<FPSController> ();
+							}
+							
+				}
+				
+				void Update () {
+					Vector2 deltTemp = Vector2.zero;
+					deltTemp = dragDelta;
+					fpsMotor.Aim (new Vector2 (deltTemp.x, deltTemp.y) * TouchSensMult);
+					// Cleared every frame so a drag only aims once; with no new OnDrag the camera
+					// stops turning instead of repeating the last delta.
+					dragDelta = new Vector2 (0, 0);
+				}
+				
+
+				public void OnDrag (PointerEventData data) {
+								// Keeps only the latest pointer delta of the frame, so two drag
+								// events in one frame do not add up.
+								dragDelta = data.delta;
+				}
+				
+}
