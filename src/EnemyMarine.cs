@@ -2,12 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 
 
-public enum EnemyType{
-					Stationary,
-					Patrol,
-					Grenadier,
-					Sniper
-				};
 public class EnemyMarine : MonoBehaviour {
 				
 				public EnemyType UnitType;

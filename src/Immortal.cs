@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class Immortal : MonoBehaviour {
 	
-	private Immortal instance;
+	private static Immortal instance;
 
 	private void Awake() {
 		if(instance == null) {
