@@ -97,9 +97,9 @@ namespace Example {
 			player.AddComponent<GunHanddle>().Scope = scope;
 			player.AddComponent<FPSController>();
 			player.AddComponent<FpsInput>();
-			player.AddComponent<CharacterController>();
+			player.AddComponent<CharacterController>().center = Vector3.zero;
 			Transform eyes = Make("FPSmain", player.transform).transform;
-			eyes.localPosition = new Vector3(0, 1.6f, 0);
+			eyes.localPosition = new Vector3(0, 0.6f, 0);
 			GameObject fpsCamera = Make("FPSCamera", eyes, typeof(Camera), typeof(AudioListener));
 			fpsCamera.tag = Tags.FpsCamera;
 			Make("Gun", fpsCamera.transform, typeof(Gun));
@@ -115,7 +115,7 @@ namespace Example {
 
 			for (int i = 0; i < Values.NumberOfLevels; i++) {
 				Vector3 place = new Vector3(i * 100, 0, 0);
-				Make("Position (" + (i + 1) + ")", positions, typeof(DrawGizmo)).transform.position = place;
+				Make("Position (" + (i + 1) + ")", positions, typeof(DrawGizmo)).transform.position = place + Vector3.up;
 				Make("Marker", positions.GetChild(i), typeof(MeshRenderer));
 				GameObject mission = Make("Mission (" + (i + 1) + ")", missions.transform);
 				mission.transform.position = place;
