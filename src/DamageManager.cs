@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Health of the player or of a soldier. Damage stops counting once hp reaches 0; a dead soldier
-/// stays in the scene with hp 0, which is what UiManager's mission check counts.
+/// stays in the scene with hp 0, which is what UiManager's mission check counts, and its animation
+/// stops so that no fire clip event shoots for it.
 /// </summary>
 public class DamageManager : MonoBehaviour {
 	public int hp = 100;
@@ -15,6 +16,7 @@ public class DamageManager : MonoBehaviour {
 		if (gameObject.tag == "Player") {
 			UiManager.Instance.FncPlayerHealth(hp);
 		} else if (hp <= 0) {
+			GetComponent<Animation>().Stop();
 			if (GetComponent<EnemyMarine>()) {
 				GetComponent<EnemyMarine>().IsSoldierAlive = false;
 			}

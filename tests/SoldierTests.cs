@@ -21,6 +21,15 @@ public class SoldierTests : GameTest {
 	}
 
 	[Fact]
+	public void AKilledSoldierStopsFiring () {
+		Load(Scenes.Scene1, 1);
+		Run("wait 0.5");
+		Get<DamageManager>("Soldier (1)").ApplyDamage(100);
+		Run("wait 11");
+		Assert.Equal(75, Get<DamageManager>("Player").hp);
+	}
+
+	[Fact]
 	public void ASoldierThatSeesThePlayerFiresAndWarnsItsComradeWhoCalmsDown () {
 		Load(Scenes.Scene1, 1);
 		Assert.Equal(2, Marine1("Soldier (1)").SoldierWarnState);

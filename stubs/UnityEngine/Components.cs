@@ -42,6 +42,7 @@ namespace UnityEngine {
 		}
 
 		public void PlayQueued (string animation) { CrossFade(animation, 0); }
+		public void Stop () { playing = null; }
 
 		internal void Advance () {
 			if (playing == null || !enabled) {

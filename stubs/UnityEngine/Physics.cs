@@ -114,7 +114,7 @@ namespace UnityEngine {
 					trigger.touching.Clear();
 					continue;
 				}
-				Collider[] inside = Solid().Where(c => c.gameObject != trigger.gameObject && c.bounds.Intersects(trigger.bounds)).ToArray();
+				Collider[] inside = Object.FindObjectsOfType<Collider>().Where(c => c.enabled && c.gameObject != trigger.gameObject && c.bounds.Intersects(trigger.bounds)).ToArray();
 				foreach (Collider other in inside) {
 					Host.Send(trigger.gameObject, trigger.touching.Add(other) ? "OnTriggerEnter" : "OnTriggerStay", other);
 				}
