@@ -83,7 +83,7 @@ namespace UnityEngine {
 				}
 			}
 			Physics.SendTriggers();
-			foreach (MonoBehaviour m in Scripts().ToArray()) {
+			foreach (MonoBehaviour m in Scripts()) {
 				if (m.isActiveAndEnabled && !m.destroyed) {
 					m.Call("Update");
 				}
@@ -209,11 +209,7 @@ namespace UnityEngine {
 			for (int i = 0; i < original.transform.childCount; i++) {
 				Copy(original.transform.GetChild(i).gameObject, copy.transform, map);
 			}
-			if (!original.activeSelf) {
-				building = true;
-				copy.SetActive(false);
-				building = false;
-			}
+			copy.SetActive(original.activeSelf);
 			if (parent == null) {
 				foreach (Object clone in map.Values.OfType<Component>().Where(c => !(c is Transform))) {
 					for (Type t = clone.GetType(); t != typeof(Object); t = t.BaseType) {
