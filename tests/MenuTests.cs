@@ -24,7 +24,7 @@ public class MenuTests : GameTest {
 		Assert.Equal(Scenes.Scene1, Application.loadedLevelName);
 		Assert.Contains("scene S0_MainMenu", Run("wait 0.6"));
 		Assert.Equal(1, Time.timeScale);
-		Assert.False((bool)Field(Get<AudioSource>("GameAudio"), "paused"));
+		Assert.True(Get<AudioSource>("GameAudio").isPlaying);
 	}
 
 	[Fact]

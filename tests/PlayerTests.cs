@@ -32,7 +32,7 @@ public class PlayerTests : GameTest {
 		Run("press Btn_Pause");
 		Assert.True(Shown("Pnl_Pause"));
 		Assert.Equal(0, Time.timeScale);
-		Assert.True((bool)Field(Get<AudioSource>("GameAudio"), "paused"));
+		Assert.False(Get<AudioSource>("GameAudio").isPlaying);
 		Assert.False(other.enabled || Get<AudioListener>("FPSCamera").enabled);
 		string time = Text("Txt_Time");
 		Run("wait 1");
@@ -40,7 +40,7 @@ public class PlayerTests : GameTest {
 		Run("press Btn_Resume");
 		Assert.False(Shown("Pnl_Pause"));
 		Assert.Equal(1, Time.timeScale);
-		Assert.False((bool)Field(Get<AudioSource>("GameAudio"), "paused"));
+		Assert.True(Get<AudioSource>("GameAudio").isPlaying);
 		Assert.True(other.enabled && Get<AudioListener>("FPSCamera").enabled);
 	}
 

@@ -72,10 +72,10 @@ namespace UnityEngine {
 
 	public class AudioSource : Behaviour {
 		public float volume = 1;
-		bool paused;
+		public bool isPlaying { get; private set; } = true;
 
-		public void Pause () { paused = true; }
-		public void UnPause () { paused = false; }
+		public void Pause () { isPlaying = false; }
+		public void UnPause () { isPlaying = true; }
 	}
 
 	public class AudioListener : Behaviour {
