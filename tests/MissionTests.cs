@@ -7,7 +7,8 @@ public class MissionTests : GameTest {
 	[Fact]
 	public void MissionStartShowsOnlyItsMissionAndPlacesThePlayer () {
 		Load(Scenes.Scene1, 1);
-		Assert.Equal(new[] { "Mission (2)" }, Find("Missions").GetComponent<Transform>().GetComponentsInChildrenNames());
+		Transform missions = Find("Missions").transform;
+		Assert.Equal(new[] { "Mission (2)" }, Enumerable.Range(0, missions.childCount).Select(missions.GetChild).Where(m => m.gameObject.activeSelf).Select(m => m.name));
 		Assert.Equal(new Vector3(100, 1, 0), Find("Player").transform.position);
 		Assert.Equal("Level: 2", Text("Txt_Level"));
 		Assert.Equal("2 / 2", Text("Txt_Soldiers"));
@@ -164,8 +165,3 @@ public class MissionTests : GameTest {
 	}
 }
 
-static class TransformNames {
-	public static string[] GetComponentsInChildrenNames (this Transform t) {
-		return Enumerable.Range(0, t.childCount).Select(t.GetChild).Where(c => c.gameObject.activeSelf).Select(c => c.name).ToArray();
-	}
-}

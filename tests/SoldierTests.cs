@@ -66,12 +66,10 @@ public class SoldierTests : GameTest {
 		cover.GetComponent<BoxCollider>().size = new Vector3(4, 4, 1);
 		Run("wait 0.2");
 		Assert.Equal(0, Marine1("Soldier (1)").SoldierWarnState);
-		Object.Destroy(cover);
+		cover.SetActive(false);
 		Run("wait 0.2");
 		Assert.Equal(2, Marine1("Soldier (1)").SoldierWarnState);
-		cover = new GameObject("Cover", typeof(BoxCollider));
-		cover.transform.position = new Vector3(0, 1, 70);
-		cover.GetComponent<BoxCollider>().size = new Vector3(4, 4, 1);
+		cover.SetActive(true);
 		Get<MeshCollider>("EyeSight").enabled = false;
 		Run("wait 0.2");
 		Assert.Equal(1, Marine1("Soldier (1)").SoldierWarnState);
