@@ -21,6 +21,17 @@ namespace Example {
 					}
 					Host.Frame();
 					break;
+				case "slide":
+					int last = rest.LastIndexOf(' ');
+					string sliderName = last < 0 ? rest : rest.Substring(0, last);
+					Slider slider = Active(sliderName).Select(o => o.GetComponent<Slider>()).FirstOrDefault(s => s != null);
+					if (slider == null) {
+						Console.WriteLine("no slider " + sliderName);
+					} else {
+						slider.value = float.Parse(rest.Substring(last + 1), CultureInfo.InvariantCulture);
+					}
+					Host.Frame();
+					break;
 				case "tap":
 					Host.MouseDown = true;
 					Host.Frame();

@@ -12,8 +12,7 @@ public class PlayerTests : GameTest {
 		Run("press Btn_Aim");
 		Assert.True(Shown("Img_Aim"));
 		Assert.Equal(30f, Get<Camera>("FPSCamera").fieldOfView);
-		Get<UnityEngine.UI.Slider>("Sldr_Zoom").value = 1;
-		Run("wait 0.1");
+		Run("slide Sldr_Zoom 1");
 		Assert.Equal(1, Get<Gun>("Gun").IndexZoom);
 		Assert.Equal(10f, Get<Camera>("FPSCamera").fieldOfView);
 		Run("press Btn_Aim");

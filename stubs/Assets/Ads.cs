@@ -53,14 +53,12 @@ public static class AdColony {
 
 public class IAS_Manager : MonoBehaviour {
 	public static IAS_Manager Instance;
-	private int bannerResets;
 
 	void Awake () {
 		Instance = this;
 	}
 
 	public void ResetMainBanners () {
-		bannerResets++;
 		Console.WriteLine("ad banners reset");
 	}
 }
