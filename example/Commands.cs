@@ -13,7 +13,7 @@ namespace Example {
 			string rest = words.Length > 1 ? words[1] : "";
 			switch (words[0]) {
 				case "press":
-					Button button = Active(rest).Select(o => o.GetComponent<Button>()).FirstOrDefault(b => b != null);
+					Button button = Active<Button>(rest);
 					if (button == null) {
 						Console.WriteLine("no button " + rest);
 					} else if (button.interactable) {
@@ -24,7 +24,7 @@ namespace Example {
 				case "slide":
 					int last = rest.LastIndexOf(' ');
 					string sliderName = last < 0 ? rest : rest.Substring(0, last);
-					Slider slider = Active(sliderName).Select(o => o.GetComponent<Slider>()).FirstOrDefault(s => s != null);
+					Slider slider = Active<Slider>(sliderName);
 					if (slider == null) {
 						Console.WriteLine("no slider " + sliderName);
 					} else {
@@ -67,8 +67,8 @@ namespace Example {
 			}
 		}
 
-		static System.Collections.Generic.IEnumerable<GameObject> Active (string name) {
-			return Host.Objects.Where(o => o.activeInHierarchy && o.name == name);
+		static T Active<T> (string name) where T : Component {
+			return Host.Objects.Where(o => o.activeInHierarchy && o.name == name).Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null);
 		}
 
 		static void Show () {
