@@ -10,7 +10,7 @@ public class CustomTouchPadDrag : MonoBehaviour, IDragHandler {
 				void Awake(){
 							
 							// fpsMotor is looked up only in this scene; in any other scene it
-							// stays null and Update would throw.
+							// stays null and Update does not aim.
 							if (Application.loadedLevelName == "S1_GamePlay") {
 										fpsMotor = GameObject.FindGameObjectWithTag ("Player").GetComponent<FPSController> ();
 							}
@@ -20,7 +20,9 @@ public class CustomTouchPadDrag : MonoBehaviour, IDragHandler {
 				void Update () {
 					Vector2 deltTemp = Vector2.zero;
 					deltTemp = dragDelta;
-					fpsMotor.Aim (new Vector2 (deltTemp.x, deltTemp.y) * TouchSensMult);
+					if (fpsMotor != null) {
+						fpsMotor.Aim (new Vector2 (deltTemp.x, deltTemp.y) * TouchSensMult);
+					}
 					// Cleared every frame so a drag only aims once; with no new OnDrag the camera
 					// stops turning instead of repeating the last delta.
 					dragDelta = new Vector2 (0, 0);

@@ -256,10 +256,10 @@ public class EnemyMarine : MonoBehaviour {
 								characterController.Move(moveDirection * Speed * Time.deltaTime);
 								
 								
-								// fallvelocity is only ever decreased, never reset on landing, so
-								// it keeps its last value once grounded.
 								if(!isGrounded)
 												fallvelocity -= 90* GravityMult * Time.deltaTime;
+								else
+												fallvelocity = 0;
 				
 				
 				}
@@ -347,6 +347,8 @@ public class EnemyMarine : MonoBehaviour {
 								
 								if(!isGrounded)
 										fallvelocity -= 90* GravityMult * Time.deltaTime;
+								else
+										fallvelocity = 0;
 								
 				}
 
@@ -449,6 +451,8 @@ public class EnemyMarine : MonoBehaviour {
 												
 												if (!isGrounded)
 																fallvelocity -= 90 * GravityMult * Time.deltaTime;
+												else
+																fallvelocity = 0;
 								} else {
 												ShootAtPlayer ();
 								}
@@ -519,9 +523,9 @@ public class EnemyMarine : MonoBehaviour {
 								IsPlayerLost = false;
 								timethink = 0;
 
-								// Runs one wander step at once so a new target is chosen straight
-								// after the reset, since timethink is 0.
-								UpdateOrg();
+								// Runs one step of its own movement at once so a new target is
+								// chosen straight after the reset, since timethink is 0.
+								UpdatePlayerUndetected();
 				}
 
 }

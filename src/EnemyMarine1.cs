@@ -148,7 +148,9 @@ public class EnemyMarine1 : MonoBehaviour {
 			fallvelocity -= 90f * GravityMult * Time.deltaTime;
 			moveDirection.y = fallvelocity;
 			characterController.Move(moveDirection * Speed * Time.deltaTime);
-		} 
+		} else {
+			fallvelocity = 0;
+		}
 
 		if(IsSoldierAlive) {
 			//Stops warning timer after ComradeWarnTime * 2

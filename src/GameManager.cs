@@ -133,7 +133,7 @@ public class GameManager : MonoBehaviour {
         {
             // Unity appends "(Clone)" to instantiated names, so only spawned blood effects match.
             if(blood[i].name == "BloodFX(Clone)")
-            Destroy(blood[i]);
+            Destroy(blood[i].gameObject);
         }
         if (isMissionPassed)
         {

@@ -479,8 +479,8 @@ public class UiManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Escape toggles the quit dialog. When it closes, the game unpauses only if no result or pause
-    /// panel is still open. Otherwise that panel's pause would be lost.
+    /// Escape toggles the quit dialog. When it closes, the game unpauses only if no result, pause or
+    /// rate-us panel is still open. Otherwise that panel's pause would be lost.
     /// </summary>
     void Quiting()
     {
@@ -488,7 +488,7 @@ public class UiManager : MonoBehaviour
         {
             if (pnlQuit.activeInHierarchy)
             {
-                if ((!pnlMissionComplete.activeInHierarchy) && (!pnlPause.activeInHierarchy))
+                if ((!pnlMissionComplete.activeInHierarchy) && (!pnlPause.activeInHierarchy) && (!pnlRateUs.activeInHierarchy))
                 {
                     FncPauseGame(false);
                 }
@@ -812,6 +812,7 @@ public class UiManager : MonoBehaviour
             if (GameManager.Instance.CurLevelId == 0)
             {
                 isTutorialOn = true;
+                clickCount = 0;
                 hint1.gameObject.SetActive(true);
                 hint2.gameObject.SetActive(false);
                 hint3.gameObject.SetActive(false);
@@ -979,7 +980,7 @@ public class UiManager : MonoBehaviour
                 {
                     GoogleAnalyticsV3.instance.LogScreen("Quit No");
                 }
-                if ((!pnlMissionComplete.activeInHierarchy) && (!pnlPause.activeInHierarchy))
+                if ((!pnlMissionComplete.activeInHierarchy) && (!pnlPause.activeInHierarchy) && (!pnlRateUs.activeInHierarchy))
                 {
                     FncPauseGame(false);
                 }

@@ -12,7 +12,7 @@ using Xunit;
 
 // Each test starts the engine anew and drives the example's scenes with the typed commands.
 public abstract class GameTest : IDisposable {
-	readonly TextWriter console = Console.Out;
+	readonly TextWriter console = Console.Out, errors = Console.Error;
 	readonly StringWriter output = new StringWriter();
 
 	protected GameTest () {
@@ -23,6 +23,7 @@ public abstract class GameTest : IDisposable {
 
 	public void Dispose () {
 		Console.SetOut(console);
+		Console.SetError(errors);
 	}
 
 	protected string Load (string scene, int level = 0) {

@@ -22,6 +22,12 @@ public class PlayerTests : GameTest {
 		Assert.Equal(185f, player.rotation.eulerAngles.y, 3);
 		Assert.Equal(fpsCamera.position, Find("TracerCamera").transform.position);
 		Assert.Equal(fpsCamera.forward, Find("TracerCamera").transform.forward);
+		Load(Scenes.MainMenu);
+		new GameObject("TouchPad", typeof(RectTransform), typeof(CustomTouchPadDrag));
+		System.IO.StringWriter errors = new System.IO.StringWriter();
+		System.Console.SetError(errors);
+		Run("drag 100 40");
+		Assert.DoesNotContain("Exception", errors.ToString());
 	}
 
 	[Fact]

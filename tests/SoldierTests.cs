@@ -95,6 +95,13 @@ public class SoldierTests : GameTest {
 		Vector3 guard = Marine1("Soldier (1)").transform.position;
 		Run("wait 3");
 		Assert.Equal(guard, Marine1("Soldier (1)").transform.position);
+		for (int fall = 0; fall < 2; fall++) {
+			Marine1("Soldier (1)").transform.position = guard + Vector3.up * 3;
+			Host.Frame();
+			Host.Frame();
+			Assert.Equal(2.7f, Marine1("Soldier (1)").transform.position.y, 3);
+			Run("wait 1");
+		}
 	}
 
 	[Fact]
