@@ -18,14 +18,12 @@ public class CustomTouchPadDrag : MonoBehaviour, IDragHandler {
 				}
 				
 				void Update () {
-					Vector2 deltTemp = Vector2.zero;
-					deltTemp = dragDelta;
 					if (fpsMotor != null) {
-						fpsMotor.Aim (new Vector2 (deltTemp.x, deltTemp.y) * TouchSensMult);
+						fpsMotor.Aim (dragDelta * TouchSensMult);
 					}
 					// Cleared every frame so a drag only aims once; with no new OnDrag the camera
 					// stops turning instead of repeating the last delta.
-					dragDelta = new Vector2 (0, 0);
+					dragDelta = Vector2.zero;
 				}
 				
 

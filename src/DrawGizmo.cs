@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class  DrawGizmo: MonoBehaviour {
-	public GizmoStyles GizmoStyle = global::GizmoStyles.Sphere;
+	public GizmoStyles GizmoStyle = GizmoStyles.Sphere;
 	public Color GizmoColor = Color.white;
 	public float GizmoRadius = 3f;
 	
@@ -22,13 +22,13 @@ public class  DrawGizmo: MonoBehaviour {
 		switch(GizmoStyle) {
 			// GizmoRadius is used as the full edge length here, so a box of 3 is half as wide as a
 			// sphere of radius 3.
-			case global::GizmoStyles.Box:
+			case GizmoStyles.Box:
 				Gizmos.DrawCube(transform.position,new Vector3(GizmoRadius,GizmoRadius,GizmoRadius));
 				break;
-			case global::GizmoStyles.Capsule:
+			case GizmoStyles.Capsule:
 				Gizmos.DrawSphere(transform.position,GizmoRadius);
 				break;
-			case global::GizmoStyles.Sphere:
+			case GizmoStyles.Sphere:
 				Gizmos.DrawSphere(transform.position,GizmoRadius);
 				break;
 		}
