@@ -232,8 +232,8 @@ public class EnemyMarine : MonoBehaviour {
 								
 								// If the soldier reaches the exact target the direction is zero
 								// and LookRotation has no valid facing.
-								Quaternion lookAtPlayerRotation = Quaternion.LookRotation((targetPosition - transform.position).normalized);
-								transform.rotation = Quaternion.Lerp(transform.rotation, lookAtPlayerRotation, Time.deltaTime*5);
+								Quaternion lookAtTargetRotation = Quaternion.LookRotation((targetPosition - transform.position).normalized);
+								transform.rotation = Quaternion.Lerp(transform.rotation, lookAtTargetRotation, Time.deltaTime*5);
 								
 								switch (AnimationState) {
 										case 0:
@@ -322,8 +322,8 @@ public class EnemyMarine : MonoBehaviour {
 								
 								targetPosition.y = transform.position.y;
 								
-								Quaternion lookAtPlayerRotation = Quaternion.LookRotation((targetPosition - transform.position).normalized);
-								transform.rotation = Quaternion.Lerp(transform.rotation, lookAtPlayerRotation, Time.deltaTime*5);
+								Quaternion lookAtTargetRotation = Quaternion.LookRotation((targetPosition - transform.position).normalized);
+								transform.rotation = Quaternion.Lerp(transform.rotation, lookAtTargetRotation, Time.deltaTime*5);
 								
 								switch (AnimationState) {
 										case 0:
@@ -435,8 +435,8 @@ public class EnemyMarine : MonoBehaviour {
 												
 												targetPosition.y = transform.position.y;
 												
-												Quaternion lookAtPlayerRotation = Quaternion.LookRotation ((targetPosition - transform.position).normalized);
-												transform.rotation = Quaternion.Lerp (transform.rotation, lookAtPlayerRotation, Time.deltaTime * 5);
+												Quaternion lookAtTargetRotation = Quaternion.LookRotation ((targetPosition - transform.position).normalized);
+												transform.rotation = Quaternion.Lerp (transform.rotation, lookAtTargetRotation, Time.deltaTime * 5);
 												
 												animation.CrossFade (runAnims [randRunAnim], 0.3f);
 												Vector3 targetDir = (targetPosition - transform.position).normalized;
@@ -492,16 +492,16 @@ public class EnemyMarine : MonoBehaviour {
 								if(Bullet)
 								{
 									Vector3 pos=EnemyBulletSpawner.transform.position;
-									GameObject tmp=(GameObject)UnityEngine.Object.Instantiate(Bullet,pos, EnemyBulletSpawner.gameObject.transform.rotation);
+									GameObject bulletObject=(GameObject)Instantiate(Bullet,pos, EnemyBulletSpawner.gameObject.transform.rotation);
 									// Spread and Offset are in thousandths of a unit added to a
 									// unit forward, so Spread 10 tilts the shot by at most about
 									// 0.01 per axis, roughly half a degree.
-									tmp.transform.forward=EnemyBulletSpawner.transform.forward+new Vector3(Random.Range(-Spread,Spread)+Offset.x
+									bulletObject.transform.forward=EnemyBulletSpawner.transform.forward+new Vector3(Random.Range(-Spread,Spread)+Offset.x
 																																												,Random.Range(-Spread,Spread)+Offset.y
 																																												,Random.Range(-Spread,Spread))*0.001f;
 									// Every bullet is destroyed after LifeTimeBullet seconds; a
 									// value of 0 removes it at the end of the frame.
-									UnityEngine.Object.Destroy(tmp,LifeTimeBullet);
+									Destroy(bulletObject,LifeTimeBullet);
 								}
 									
 				

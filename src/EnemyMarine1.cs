@@ -215,8 +215,8 @@ public class EnemyMarine1 : MonoBehaviour {
 		switch(animationState) {
 			case 0:
 				animation.CrossFade(walkAnims[randWalkAnim], 0.3f);
-				Vector3 moveDirection1 = (targetPosition - transform.position).normalized;
-				moveDirection = Vector3.Lerp(moveDirection, moveDirection1, Time.deltaTime * Slip);
+				Vector3 targetDir = (targetPosition - transform.position).normalized;
+				moveDirection = Vector3.Lerp(moveDirection, targetDir, Time.deltaTime * Slip);
 				break;
 			case 1:
 				animation.CrossFade(idleAnims[randIdleAnim], 0.3f);
@@ -296,8 +296,8 @@ public class EnemyMarine1 : MonoBehaviour {
 		}
 
 		//Slide control
-		Vector3 moveDirection1 = (targetPos - transform.position).normalized;
-		moveDirection = Vector3.Lerp(moveDirection, moveDirection1, Time.deltaTime * Slip);
+		Vector3 targetDir = (targetPos - transform.position).normalized;
+		moveDirection = Vector3.Lerp(moveDirection, targetDir, Time.deltaTime * Slip);
 		characterController.Move(moveDirection * Speed * Time.deltaTime);
 		animation.CrossFade(walkAnims [randWalkAnim], 0.3f);
 	}
@@ -343,8 +343,8 @@ public class EnemyMarine1 : MonoBehaviour {
 		switch(animationState) {
 			case 0:
 				animation.CrossFade(walkAnims[randWalkAnim], 0.3f);
-				Vector3 moveDirection1 = (targetPosition - transform.position).normalized;
-				moveDirection = Vector3.Lerp(moveDirection, moveDirection1, Time.deltaTime * Slip);
+				Vector3 targetDir = (targetPosition - transform.position).normalized;
+				moveDirection = Vector3.Lerp(moveDirection, targetDir, Time.deltaTime * Slip);
 				break;
 			case 1:
 				animation.CrossFade(idleAnims[randIdleAnim], 0.3f);
@@ -440,8 +440,8 @@ public class EnemyMarine1 : MonoBehaviour {
 	//=== CALLED FROM ANIMATION ===//
 	public void FncFireEnemyBullet() {
 		if(Bullet) {
-			Vector3 direction = EnemyBulletSpawner.transform.position;
-			GameObject bulletObject = (GameObject)Object.Instantiate(Bullet, direction, EnemyBulletSpawner.gameObject.transform.rotation);
+			Vector3 position = EnemyBulletSpawner.transform.position;
+			GameObject bulletObject = (GameObject)Object.Instantiate(Bullet, position, EnemyBulletSpawner.gameObject.transform.rotation);
 			// The spread is added to the direction vector, so Spread 10 moves each axis by up to
 			// 0.01 plus the offset.
 			bulletObject.transform.forward = EnemyBulletSpawner.transform.forward + new Vector3(Random.Range(-Spread, Spread) + Offset.x, Random.Range(-Spread, Spread) + Offset.y, Random.Range(-Spread, Spread)) * 0.001f;
