@@ -19,7 +19,7 @@ public class EnemyMarine : MonoBehaviour {
 				float distanceFromPlayer;
 				float timeSincePlayerLastSeen;
 				
-				int soldierWarnState = 0;
+				int soldierWarnState = Values.SoldierCannotSeePlayer;
 				
 				GameObject player;
 				GameObject[] enemySoldiers;
@@ -190,13 +190,13 @@ public class EnemyMarine : MonoBehaviour {
 								
 								if (IsSoldierAlive) {
 												switch(soldierWarnState){
-																case 0:
+																case Values.SoldierCannotSeePlayer:
 																				UpdatePlayerUndetected ();
 																				break;
-																case 1:
+																case Values.SoldierWarned:
 																				UpdateSoldierWarned ();
 																				break;
-																case 2:
+																case Values.SoldierSeePlayer:
 																				UpdatePlayerDetected ();
 																				break;
 																default:

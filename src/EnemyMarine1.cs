@@ -30,7 +30,7 @@ public class EnemyMarine1 : MonoBehaviour {
 	private float distanceFromPlayer;
 	private float timeTillAlertCoolDown;
 	//Warn level : 0 - Normal, 1 - Warn, 2 - Alert
-	private int soldierWarnState = 0;
+	private int soldierWarnState = Values.SoldierCannotSeePlayer;
 	private List<string> idleAnims = new List<string>();
 	private List<string> walkAnims = new List<string>();
 	private List<string> runAnims = new List<string>();
@@ -167,20 +167,20 @@ public class EnemyMarine1 : MonoBehaviour {
 			// The state flags are written after each branch runs, so a branch that changes
 			// soldierWarnState still gets this frame's flags from the old state.
 			switch(soldierWarnState) {
-				case 0:
+				case Values.SoldierCannotSeePlayer:
 					GetComponent<bl_MiniMapItem>().FncUpdateColor(GetComponent<bl_MiniMapItem>().IconColor);
 					UpdatePlayerUndetected();
 					IsPlayerDetected = false;
 					isShootingOn = false;
 					break;
-				case 1:
+				case Values.SoldierWarned:
 					GetComponent<bl_MiniMapItem>().FncUpdateColor(GetComponent<bl_MiniMapItem>().IconColorWarned);
 					UpdateSoldierWarned();
 					IsPlayerDetected = false;
 					IsSoldierWarned = true;
 					isShootingOn = false;
 					break;
-				case 2:
+				case Values.SoldierSeePlayer:
 					GetComponent<bl_MiniMapItem>().FncUpdateColor(GetComponent<bl_MiniMapItem>().IconColorAlert);
 					UpdatePlayerDetected();
 					IsPlayerDetected = true;
@@ -249,7 +249,7 @@ public class EnemyMarine1 : MonoBehaviour {
 		if(timeTillAlertCoolDown < ComradeWarnTime) {
 			LookForPlayer();
 		} else {
-			soldierWarnState = 0;
+			soldierWarnState = Values.SoldierCannotSeePlayer;
 			IsPlayerDetected = false;
 		}
 	}
@@ -263,7 +263,7 @@ public class EnemyMarine1 : MonoBehaviour {
 			if (hit.transform.tag == "Player") {
 				PlayerDetected();
 			} else {
-				soldierWarnState = 1;
+				soldierWarnState = Values.SoldierWarned;
 			}
 		}
 	}
@@ -413,8 +413,8 @@ public class EnemyMarine1 : MonoBehaviour {
 				float distBtwSoldiers = Vector3.Distance(transform.position, enemySoldiers[i].transform.position);
 				// Only comrades who are calm and not in their warn cooldown are raised to warned,
 				// so alerts do not keep setting each other off.
-				if(distBtwSoldiers < ComradeWarnDistance && enemySoldiers[i].GetComponent<EnemyMarine1>() != null && enemySoldiers[i].GetComponent<EnemyMarine1>().SoldierWarnState == 0 && !enemySoldiers[i].GetComponent<EnemyMarine1>().IsSoldierWarned) {
-					enemySoldiers[i].GetComponent<EnemyMarine1>().FncSoldierWarnState(1);
+				if(distBtwSoldiers < ComradeWarnDistance && enemySoldiers[i].GetComponent<EnemyMarine1>() != null && enemySoldiers[i].GetComponent<EnemyMarine1>().SoldierWarnState == Values.SoldierCannotSeePlayer && !enemySoldiers[i].GetComponent<EnemyMarine1>().IsSoldierWarned) {
+					enemySoldiers[i].GetComponent<EnemyMarine1>().FncSoldierWarnState(Values.SoldierWarned);
 				}
 			}
 		}
@@ -462,7 +462,7 @@ public class EnemyMarine1 : MonoBehaviour {
 		IsSoldierAlive = true;
 		IsPlayerDetected = false;
 		isShootingOn = false;
-		soldierWarnState = 0;
+		soldierWarnState = Values.SoldierCannotSeePlayer;
 		animation.PlayQueued(idleAnims[randIdleAnim]);
 		timethink = 0;
 	}

@@ -63,7 +63,7 @@ public class EyeSight : MonoBehaviour {
 		if(enemyMarine1Script != null) {
 			float distToPlayer = Vector3.Distance(enemyMarine1Script.gameObject.transform.position, player.transform.position);
 			if(distToPlayer < 20) {
-				enemyMarine1Script.FncSoldierWarnState(2);
+				enemyMarine1Script.FncSoldierWarnState(Values.SoldierSeePlayer);
 			}
 		}
 	}
@@ -82,7 +82,7 @@ public class EyeSight : MonoBehaviour {
 						enemyMarineScript.IsPlayerDetected = true;
 					}
 					if(enemyMarine1Script != null) {
-						enemyMarine1Script.FncSoldierWarnState(2);
+						enemyMarine1Script.FncSoldierWarnState(Values.SoldierSeePlayer);
 					}
 				}
 			}
@@ -101,7 +101,7 @@ public class EyeSight : MonoBehaviour {
 						enemyMarineScript.IsPlayerDetected = true;
 					}
 					if(enemyMarine1Script != null) {
-						enemyMarine1Script.FncSoldierWarnState(2);
+						enemyMarine1Script.FncSoldierWarnState(Values.SoldierSeePlayer);
 					}
 				}
 			}
@@ -117,7 +117,7 @@ public class EyeSight : MonoBehaviour {
 			if(enemyMarine1Script != null) {
 				// Leaving the cone calms the soldier at once, but the distance check in Update
 				// raises it again on the next frame while the player is within 20 units.
-				enemyMarine1Script.FncSoldierWarnState(0);
+				enemyMarine1Script.FncSoldierWarnState(Values.SoldierCannotSeePlayer);
 			}
 		}
 	}
