@@ -117,10 +117,10 @@ public class GameManager : MonoBehaviour {
 
         // This disables every Enemy-tagged object in the scene, not only those in the current
         // mission.
-        GameObject[] enemyTransforms = GameObject.FindGameObjectsWithTag("Enemy");
-        for (int i = 0; i < enemyTransforms.Length; i++)
+        GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
+        for (int i = 0; i < enemies.Length; i++)
         {
-            enemyTransforms[i].GetComponent<DamageManager>().FncDeactivate();
+            enemies[i].GetComponent<DamageManager>().FncDeactivate();
         }
 
         Projector[] projectors = FindObjectsOfType<Projector>();

@@ -86,9 +86,9 @@ public class UiManager : MonoBehaviour
     private float txtAdHideTime;
     #endregion
     #region AdColony
-    private static Dictionary<string, int> ac; //String = Currency Name, Integer = Currency Amount
-    private static Dictionary<string, int> ad; //String = Native Virtual Currency Name, Integer = Native Virtual Currency Amount
-    private static Dictionary<string, int> ae; //Dictionary, contains reward item names and amounts for the V4VC ad (not native currency)
+    private static Dictionary<string, int> currencies; //String = Currency Name, Integer = Currency Amount
+    private static Dictionary<string, int> nativeCurrencies; //String = Native Virtual Currency Name, Integer = Native Virtual Currency Amount
+    private static Dictionary<string, int> v4vcRewards; //Dictionary, contains reward item names and amounts for the V4VC ad (not native currency)
     #endregion
 
     /// <summary>
@@ -296,37 +296,37 @@ public class UiManager : MonoBehaviour
 
         if (Application.loadedLevelName == "S1_GamePlay")
         {
-            Canvas[] camNames = FindObjectsOfType<Canvas>();
+            Canvas[] canvases = FindObjectsOfType<Canvas>();
 
-            for (int i = 0; i < camNames.Length; i++)
+            for (int i = 0; i < canvases.Length; i++)
             {
                 if (fpsCamera.enabled && !IsGamePaused)
                 {
-                    if (camNames[i].name == "Canvas_HeadShot")
+                    if (canvases[i].name == "Canvas_HeadShot")
                     {
-                        camNames[i].enabled = false;
+                        canvases[i].enabled = false;
                     }
                     else
                     {
-                        camNames[i].enabled = true;
+                        canvases[i].enabled = true;
                     }
                 }
                 else if (!fpsCamera.enabled && !IsGamePaused)
                 {
-                    if (camNames[i].name == "Canvas_HeadShot")
+                    if (canvases[i].name == "Canvas_HeadShot")
                     {
-                        camNames[i].enabled = true;
+                        canvases[i].enabled = true;
                     }
                     else
                     {
-                        camNames[i].enabled = false;
+                        canvases[i].enabled = false;
                     }
                 }
                 else if (fpsCamera.enabled && IsGamePaused)
                 {
-                    if (camNames[i].name != "Canvas")
+                    if (canvases[i].name != "Canvas")
                     {
-                        camNames[i].enabled = false;
+                        canvases[i].enabled = false;
                     }
                 }
             }
@@ -671,9 +671,9 @@ public class UiManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Counts the mission clock down and formats it as mm:ss. For example, 125 seconds left gives a
-    /// = 2 and b = 5, shown as "02:05". At zero the run is failed. It only runs while the mission
-    /// is started and soldiers remain, so a finished or pre-spawn level never ticks.
+    /// Counts the mission clock down and formats it as mm:ss. For example, 125 seconds left gives 2
+    /// minutes and 5 seconds, shown as "02:05". At zero the run is failed. It only runs while the
+    /// mission is started and soldiers remain, so a finished or pre-spawn level never ticks.
     /// </summary>
     void Timer()
     {
@@ -689,28 +689,28 @@ public class UiManager : MonoBehaviour
             {
                 txtTime.color = new Color(255, 255, 255, 255);
                 txtTime.rectTransform.rotation = Quaternion.Euler(0, 0, 0);
-                int a = ((int)totalMissionTime) / 60;
-                int b = ((int)totalMissionTime) % 60;
-                if (a <= 9)
+                int minutes = ((int)totalMissionTime) / 60;
+                int seconds = ((int)totalMissionTime) % 60;
+                if (minutes <= 9)
                 {
-                    if (b <= 9)
+                    if (seconds <= 9)
                     {
-                        txtTime.text = "0" + a + ":0" + b;
+                        txtTime.text = "0" + minutes + ":0" + seconds;
                     }
                     else
                     {
-                        txtTime.text = "0" + a + ":" + b;
+                        txtTime.text = "0" + minutes + ":" + seconds;
                     }
                 }
                 else
                 {
-                    if (b <= 9)
+                    if (seconds <= 9)
                     {
-                        txtTime.text = a + ":0" + b;
+                        txtTime.text = minutes + ":0" + seconds;
                     }
                     else
                     {
-                        txtTime.text = a + ":" + b;
+                        txtTime.text = minutes + ":" + seconds;
                     }
                 }
             }
@@ -766,7 +766,7 @@ public class UiManager : MonoBehaviour
         if (Application.loadedLevelName == "S0_SelectLevel")
         {
             GameObject.Find("Pnl_Content").transform.GetChild(0).GetChild(1).gameObject.SetActive(false);
-            for (int i = 1; i < 20; i++)
+            for (int i = 1; i < Values.NumberOfLevels; i++)
             {
                 if (i <= PlayerPrefs.GetInt("UnlockedLevelId"))
                 {
@@ -883,9 +883,9 @@ public class UiManager : MonoBehaviour
         tracerCamera.fieldOfView = fpsCamera.fieldOfView;
     }
 
-    public void FncBtnPress(Button btnName)
+    public void FncBtnPress(Button button)
     {
-        switch (btnName.name)
+        switch (button.name)
         {
             case "Btn_MainMenu":
                 sceneFaderScript.FncLoadScene("S0_MainMenu");
