@@ -108,6 +108,8 @@ public class SoldierTests : GameTest {
 	public void EnemyBulletsSpreadAndGoAfterTheirLifetime () {
 		Load(Scenes.Scene1);
 		EnemyMarine1 soldier = Marine1("Soldier (1)");
+		// Turned away from the player, so that no bullet hits it before its lifetime ends.
+		soldier.transform.rotation = Quaternion.identity;
 		for (int i = 0; i < 5; i++) {
 			soldier.FncFireEnemyBullet();
 		}
